@@ -19,7 +19,7 @@ namespace Elk.AspNetCore.Mvc
                 var list = Enum.GetValues(enumType).Cast<Enum>().Select(e => new { Id = e, Name = e.GetDescription() });
                 // First throws InvalidOperationException for an enum with no members; the query is
                 // lazy, so descriptions are computed again each time it is enumerated.
-                return new SelectList(list, "Id", "Name", list.First());
+                return new SelectList(list, "Id", "Name", list.First().Id);
 
             }
             return null;
@@ -32,7 +32,7 @@ namespace Elk.AspNetCore.Mvc
             if (enumType.IsEnum)
             {
                 var list = Enum.GetValues(enumType).Cast<Enum>().Select(e => new { Id = e, Name = e.GetLocalizeDescription() });
-                return new SelectList(list, "Id", "Name", list.First());
+                return new SelectList(list, "Id", "Name", list.First().Id);
 
             }
             return null;
