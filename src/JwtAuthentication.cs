@@ -111,9 +111,7 @@ namespace Elk.AspNetCore.Mvc
         {
             JwtSecurityTokenHandler tokenHandler = new JwtSecurityTokenHandler();
 
-            var tokenDescription = tokenHandler.ReadToken(token);
-
-            return tokenDescription;
+            return tokenHandler.ReadToken(token);
         }
 
         /// <summary>
