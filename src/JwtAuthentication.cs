@@ -122,7 +122,7 @@ namespace Elk.AspNetCore.Mvc
         {
             byte[] key = GetSigningKey(encryptionKey);
 
-            var unProtectTokenExpireTime = new TokenValidationParameters()
+            var validationParameters = new TokenValidationParameters()
             {
                 ValidateIssuerSigningKey = true,
                 IssuerSigningKey = new SymmetricSecurityKey(key),
@@ -131,7 +131,7 @@ namespace Elk.AspNetCore.Mvc
                 ValidateLifetime = true
             };
             JwtSecurityTokenHandler tokenHandler = new JwtSecurityTokenHandler();
-            tokenHandler.ValidateToken(token, unProtectTokenExpireTime, out SecurityToken securityToken);
+            tokenHandler.ValidateToken(token, validationParameters, out SecurityToken securityToken);
 
             return securityToken.ValidTo;
         }
