@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Builder;
 using System.Collections.Generic;
-using Microsoft.AspNetCore.Cors.Infrastructure;
 
 namespace Elk.AspNetCore.Mvc
 {
@@ -36,9 +35,9 @@ namespace Elk.AspNetCore.Mvc
             {
                 // Each call changes the same builder, so the returned value is not needed and the
                 // order of the three lines does not matter.
-                CorsPolicyBuilder corsPolicy = domains == null ? corsPolicyBuilder.AllowAnyOrigin() : corsPolicyBuilder.WithOrigins(domains.ToArray());
-                corsPolicy = headers == null ? corsPolicyBuilder.AllowAnyHeader() : corsPolicyBuilder.WithHeaders(headers.ToArray());
-                corsPolicy = methods == null ? corsPolicyBuilder.AllowAnyMethod() : corsPolicyBuilder.WithMethods(methods.ToArray());
+                _ = domains == null ? corsPolicyBuilder.AllowAnyOrigin() : corsPolicyBuilder.WithOrigins(domains.ToArray());
+                _ = headers == null ? corsPolicyBuilder.AllowAnyHeader() : corsPolicyBuilder.WithHeaders(headers.ToArray());
+                _ = methods == null ? corsPolicyBuilder.AllowAnyMethod() : corsPolicyBuilder.WithMethods(methods.ToArray());
             });
         }
 
